@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PauseScript : MonoBehaviour
+{
+    private GameObject pause;
+    private GameObject snake;
+    private GameObject logic;
+
+    private bool check;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        pause = GameObject.Find("Pause");
+        snake = GameObject.Find("Head");
+        logic = GameObject.Find("FoodSpawner");
+
+        pause.SetActive(false);
+        
+        check = false;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Escape toggles between paused and running.
+        if (Input.GetKeyDown("escape"))
+        {
+            if (check)
+            {
+                // Resuming locks the cursor again and re-enables movement and spawning.
+                Cursor.lockState = CursorLockMode.Locked;
+                pause.SetActive(false);
+                check = false;
+
+                snake.GetComponent<SnakeBehaviour>().enabled = true;
+                logic.GetComponent<foodSpawner>().enabled = true;
+            }
+            else
+            {
+                // Pausing frees the cursor and disables the snake and spawner scripts, so nothing
+                // moves or spawns while the menu shows.
+                Cursor.lockState = CursorLockMode.None;
+                pause.SetActive(true);
+                check = true;
+
+                snake.GetComponent<SnakeBehaviour>().enabled = false;
+                logic.GetComponent<foodSpawner>().enabled = false;
+                // Copies the score label's text to the pause display.
+                GameObject.Find("ScDS").GetComponent<Text>().text = GameObject.Find("SCORE").GetComponent<Text>().text;
+            }
+            // Plays the click sound on both pause and resume.
+            GameObject.Find("Clic").GetComponent<AudioSource>().Play();
+        }
+    }
+}

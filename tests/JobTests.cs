@@ -27,13 +27,15 @@ public class JobTests
     {
         var output = new StringWriter();
         Console.SetOut(output);
-        Console.SetIn(new StringReader("click Help\nclick Back\nclick Play\nclick Menu\nclick Quit\nrun 1\n"));
+        Console.SetIn(new StringReader("fly 2\nclick No\nclick Help\nclick Back\nclick Play\nclick Menu\nclick Quit\nrun 1\n"));
         Program.Main();
         string[] lines = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
-        Assert.Equal(6, lines.Length);
-        Assert.StartsWith("Menu | panels Help |", lines[1]);
-        Assert.StartsWith("Menu | panels Main |", lines[2]);
-        Assert.StartsWith("Game |", lines[3]);
+        Assert.Equal(8, lines.Length);
+        Assert.Equal("unknown command: fly 2", lines[1]);
+        Assert.Equal("no button No", lines[2]);
+        Assert.StartsWith("Menu | panels Help |", lines[3]);
+        Assert.StartsWith("Menu | panels Main |", lines[4]);
+        Assert.StartsWith("Game |", lines[5]);
     }
 
     [Fact]

@@ -67,9 +67,10 @@ public static class Program
     {
         string line = SceneManager.GetActiveScene().name + " | panels "
             + string.Join(" ", new[] { "Main", "Help", "Pause", "GameOver" }.Where(name => GameObject.Find(name) != null));
-        if (GameObject.Find("Head") != null)
+        GameObject head = GameObject.Find("Head");
+        if (head != null)
         {
-            line += " | head " + GameObject.Find("Head").transform.position + " | tail " + Named("Tail(Clone)").Length
+            line += " | head " + head.transform.position + " | tail " + Named("Tail(Clone)").Length
                 + " | food " + Named("Food(Clone)").Length + " | " + Text("SCORE") + " | ScDS " + Text("ScDS");
         }
         return line + " | cursor " + Cursor.lockState;

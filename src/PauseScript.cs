@@ -24,8 +24,8 @@ public class PauseScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Escape toggles between paused and running.
-        if (Input.GetKeyDown("escape"))
+        // Escape toggles between paused and running, until game over.
+        if (Input.GetKeyDown("escape") && snake.GetComponent<SnakeBehaviour>() != null)
         {
             if (check)
             {

@@ -27,8 +27,8 @@ public class SnakeBehaviour : MonoBehaviour
         // Forces a square full-screen window using the screen height for both sides.
         Screen.SetResolution(Screen.height, Screen.height, true);
 
-        leftBottomCorner = cam.ScreenToWorldPoint(new Vector3(0, 0, 0));
-        rightUpCorner = cam.ScreenToWorldPoint(new Vector3(cam.pixelWidth, cam.pixelHeight, 0));
+        leftBottomCorner = cam.ScreenToWorldPoint(new Vector3((cam.pixelWidth - cam.pixelHeight) / 2f, 0, 0));
+        rightUpCorner = cam.ScreenToWorldPoint(new Vector3((cam.pixelWidth + cam.pixelHeight) / 2f, cam.pixelHeight, 0));
         // Bounds widened by 0.25 units so the head leaves the screen fully before wrapping.
         leftBottomCorner -= new Vector3(0.25f, 0.25f, 0);
         rightUpCorner += new Vector3(0.25f, 0.25f, 0);
@@ -106,11 +106,11 @@ public class SnakeBehaviour : MonoBehaviour
                 }
                 else
                 {
-                    // Interpolates back from path[i] by the overshoot, e.g. distance 0.34 with gap
-                    // 0.15 and count 1 gives 0.04 along dir.
+                    // Interpolates forward from path[i + 1] by the overshoot, e.g. distance 0.34 with
+                    // gap 0.15 and count 1 gives 0.04 against dir.
                     dir = dir.normalized * (distance - gap * (count + 1));
 
-                    tails[count].position = path[i] + dir;
+                    tails[count].position = path[i + 1] - dir;
 
                     count++;
 

@@ -16,8 +16,8 @@ public class foodSpawner : MonoBehaviour
         time = 0;
 
         // Visible world bounds, taken once, so later camera changes are not followed.
-        lc = cam.ScreenToWorldPoint(new Vector3(0, 0, 0));
-        rc = cam.ScreenToWorldPoint(new Vector3(cam.pixelWidth, cam.pixelHeight, 0));
+        lc = cam.ScreenToWorldPoint(new Vector3((cam.pixelWidth - cam.pixelHeight) / 2f, 0, 0));
+        rc = cam.ScreenToWorldPoint(new Vector3((cam.pixelWidth + cam.pixelHeight) / 2f, cam.pixelHeight, 0));
     }
 
     // Update is called once per frame

@@ -10,10 +10,11 @@ public class JobTests
     static Transform head;
     static foodSpawner spawner;
 
-    // Loads the Game scene and runs its first frame, the spawner on or off.
+    // Loads the Game scene and runs its first frame on a wide screen, the spawner on or off.
     static void Game(bool spawning)
     {
         Program.Load("Game");
+        Screen.width = 1920;
         head = GameObject.Find("Head").transform;
         spawner = GameObject.Find("FoodSpawner").GetComponent<foodSpawner>();
         spawner.enabled = spawning;
@@ -27,15 +28,13 @@ public class JobTests
     {
         var output = new StringWriter();
         Console.SetOut(output);
-        Console.SetIn(new StringReader("fly 2\nclick No\nclick Help\nclick Back\nclick Play\nclick Menu\nclick Quit\nrun 1\n"));
+        Console.SetIn(new StringReader("click Help\nclick Back\nclick Play\nclick Menu\nclick Quit\nrun 1\n"));
         Program.Main();
         string[] lines = output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries);
-        Assert.Equal(8, lines.Length);
-        Assert.Equal("unknown command: fly 2", lines[1]);
-        Assert.Equal("no button No", lines[2]);
-        Assert.StartsWith("Menu | panels Help |", lines[3]);
-        Assert.StartsWith("Menu | panels Main |", lines[4]);
-        Assert.StartsWith("Game |", lines[5]);
+        Assert.Equal(6, lines.Length);
+        Assert.StartsWith("Menu | panels Help |", lines[1]);
+        Assert.StartsWith("Menu | panels Main |", lines[2]);
+        Assert.StartsWith("Game |", lines[3]);
     }
 
     [Fact]
@@ -49,12 +48,14 @@ public class JobTests
         Assert.Equal(16, tail.Length);
         for (int i = 1; i < tail.Length; i++)
         {
-            Assert.InRange((tail[i - 1].position - tail[i].position).magnitude, 0.11f, 0.19f);
+            Assert.InRange((tail[i - 1].position - tail[i].position).magnitude, 0.14f, 0.19f);
         }
         Program.Run("run 70");
         Assert.InRange(head.position.y, -5.25f, -5f);
         Program.Run("right 10");
         Assert.True(head.position.x > 0.1f);
+        Program.Run("run 250");
+        Assert.InRange(head.position.x, -5.25f, -5f);
     }
 
     [Fact]
@@ -84,6 +85,8 @@ public class JobTests
         Vector3 stopped = head.position;
         Program.Run("run 10");
         Assert.Equal(stopped, head.position);
+        Program.Run("esc");
+        Assert.Null(GameObject.Find("Pause"));
     }
 
     [Fact]

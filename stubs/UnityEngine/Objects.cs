@@ -102,6 +102,7 @@ public static class Engine
         {
             Send(script, "Update");
         }
+        (Screen.width, Screen.height) = Screen.next;
         Time.time += Time.deltaTime;
         foreach (var due in destroys.Where(d => d.due <= Time.time).ToList())
         {

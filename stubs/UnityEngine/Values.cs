@@ -52,8 +52,10 @@ public class Camera : Behaviour
 public static class Screen
 {
     public static int width = 1920, height = 1080;
+    internal static (int, int) next = (width, height);
 
-    public static void SetResolution(int width, int height, bool fullscreen) => (Screen.width, Screen.height) = (width, height);
+    // Applies when the frame ends.
+    public static void SetResolution(int width, int height, bool fullscreen) => next = (width, height);
 }
 
 public static class Time
@@ -99,12 +101,7 @@ public class AudioSource : Behaviour
 {
     public bool isPlaying { get; private set; }
 
-    // The speaker's stand-in prints that this source plays.
-    public void Play()
-    {
-        Console.WriteLine(gameObject.name + " plays");
-        isPlaying = true;
-    }
+    public void Play() => isPlaying = true;
 }
 
 public class Collision2D
@@ -114,7 +111,6 @@ public class Collision2D
 
 public struct RaycastHit2D
 {
-    public CircleCollider2D collider;
 }
 
 public class CircleCollider2D : Behaviour
@@ -144,7 +140,7 @@ public class CircleCollider2D : Behaviour
             float nearest = Math.Clamp(to.x * along.x + to.y * along.y, 0, distance);
             if (other != this && count < results.Length && (from + along * nearest - other.center).magnitude < radius + other.radius)
             {
-                results[count++] = new RaycastHit2D { collider = other };
+                count++;
             }
         }
         return count;

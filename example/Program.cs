@@ -1,5 +1,4 @@
-// Does the engine's part: builds the game's scenes in code, runs frames on typed commands and
-// prints one status line in place of a renderer.
+// Does the engine's part: builds the scenes, runs frames on commands, prints a status line.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,20 +5,20 @@ public class PauseScript : MonoBehaviour
 {
     private GameObject pause;
     private GameObject snake;
-    private GameObject logic;
+    private GameObject spawner;
 
-    private bool check;
+    private bool paused;
 
     // Start is called before the first frame update
     void Start()
     {
         pause = GameObject.Find("Pause");
         snake = GameObject.Find("Head");
-        logic = GameObject.Find("FoodSpawner");
+        spawner = GameObject.Find("FoodSpawner");
 
         pause.SetActive(false);
         
-        check = false;
+        paused = false;
     }
 
     // Update is called once per frame
@@ -27,15 +27,15 @@ public class PauseScript : MonoBehaviour
         // Escape toggles between paused and running, until game over.
         if (Input.GetKeyDown("escape") && snake.GetComponent<SnakeBehaviour>() != null)
         {
-            if (check)
+            if (paused)
             {
                 // Resuming locks the cursor again and re-enables movement and spawning.
                 Cursor.lockState = CursorLockMode.Locked;
                 pause.SetActive(false);
-                check = false;
+                paused = false;
 
                 snake.GetComponent<SnakeBehaviour>().enabled = true;
-                logic.GetComponent<foodSpawner>().enabled = true;
+                spawner.GetComponent<foodSpawner>().enabled = true;
             }
             else
             {
@@ -43,10 +43,10 @@ public class PauseScript : MonoBehaviour
                 // moves or spawns while the menu shows.
                 Cursor.lockState = CursorLockMode.None;
                 pause.SetActive(true);
-                check = true;
+                paused = true;
 
                 snake.GetComponent<SnakeBehaviour>().enabled = false;
-                logic.GetComponent<foodSpawner>().enabled = false;
+                spawner.GetComponent<foodSpawner>().enabled = false;
                 // Copies the score label's text to the pause display.
                 GameObject.Find("ScDS").GetComponent<Text>().text = GameObject.Find("SCORE").GetComponent<Text>().text;
             }

@@ -32,7 +32,7 @@ public static class Program
         Engine.RunFrame();
     }
 
-    // Runs a command's frames; returns null, or a line saying that it or its button doesn't exist.
+    // Runs a command's frames; returns null, or why it can't.
     public static string Run(string command)
     {
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);

@@ -9,15 +9,15 @@ public class foodSpawner : MonoBehaviour
     public float spawnTime;
     public float spawnRand;
 
-    private Vector3 lc;
-    private Vector3 rc;
+    private Vector3 leftBottomCorner;
+    private Vector3 rightUpCorner;
     void Start()
     {
         time = 0;
 
         // Visible world bounds, taken once, so later camera changes are not followed.
-        lc = cam.ScreenToWorldPoint(new Vector3((cam.pixelWidth - cam.pixelHeight) / 2f, 0, 0));
-        rc = cam.ScreenToWorldPoint(new Vector3((cam.pixelWidth + cam.pixelHeight) / 2f, cam.pixelHeight, 0));
+        leftBottomCorner = cam.ScreenToWorldPoint(new Vector3((cam.pixelWidth - cam.pixelHeight) / 2f, 0, 0));
+        rightUpCorner = cam.ScreenToWorldPoint(new Vector3((cam.pixelWidth + cam.pixelHeight) / 2f, cam.pixelHeight, 0));
     }
 
     // Update is called once per frame
@@ -50,13 +50,12 @@ public class foodSpawner : MonoBehaviour
     private GameObject spawnFood()
     {
         Vector3 randomV3 = new Vector3(
-            Random.Range(lc.x, rc.x),
-            Random.Range(lc.y, rc.y),
+            Random.Range(leftBottomCorner.x, rightUpCorner.x),
+            Random.Range(leftBottomCorner.y, rightUpCorner.y),
             0
             );
 
-        GameObject obj = Instantiate(prefab, randomV3, Quaternion.identity);     
-        return obj;
+        return Instantiate(prefab, randomV3, Quaternion.identity);
     }
 
     private bool Check(GameObject obj)

@@ -145,16 +145,9 @@ public static class Engine
         to.components.OfType<MonoBehaviour>().ToList().ForEach(script => Send(script, "OnCollisionEnter2D", new Collision2D { gameObject = other }));
     }
 
-    // Calls a script's message by name; what it throws is printed and the frame goes on.
+    // Calls a script's message by name.
     static void Send(MonoBehaviour script, string message, params object[] args)
     {
-        try
-        {
-            script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, args);
-        }
-        catch (TargetInvocationException e)
-        {
-            Console.WriteLine(e.InnerException);
-        }
+        script.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, args);
     }
 }
